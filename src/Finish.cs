@@ -5,11 +5,8 @@ using UnityEngine;
 /// </summary>
 public class Finish : MonoBehaviour {
 public GUIStyle buttonStyle;
-	// Use this for initialization
-	void Start () {
+	void OnGUI () {
 
-		// Unity only processes GUI.Button input inside OnGUI, so this check in Start runs once
-		// outside that.
 		if (GUI.Button(new Rect (0,0, 150, 150),"",buttonStyle)) {
 
 			

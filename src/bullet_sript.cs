@@ -7,6 +7,10 @@ public class bullet_sript : MonoBehaviour {
 	void Start () {
 		// Launch impulse is applied once, along the bullet's facing at spawn.
 		rigidbody.AddForce(transform.TransformDirection(Vector3.forward)*30000);
+		PlayFireSound();
+	}
+	void OnCollisionEnter (Collision other){
+		PlayImpactSound();
 	}
 	
 	void PlayImpactSound(){

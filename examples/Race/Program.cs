@@ -45,6 +45,7 @@ public class Levels {
 		car.AddComponent<Rigidbody>();
 		car.AddComponent<Collider>();
 		car.AddComponent<CarDamage>();
+		car.AddComponent<player_car>().speedBar = Bar(car);
 		Child(car, "frontcol", 0, 0, 2).AddComponent<Collider>();
 		Child(car, "rearcol", 0, 0, -2).AddComponent<Collider>();
 
@@ -127,9 +128,10 @@ public class Levels {
 		car.transform.position = suv.transform.position + new Vector3(0, 0, 8);
 		Func<GameObject[]> shots = () => Host.objects.Where(o => o.name == "mgun(Clone)").ToArray();
 		Play(() => shots().Length == 2);
+		Step();
 		Host.Collide(shots()[0], car);
 		Console.WriteLine("ai_suv fired 2 shots, heard: " + string.Join(", ", shots().SelectMany(s => s.GetComponent<AudioSource>().played).Select(c => c.name)));
-		Console.WriteLine("player hit: velocity " + car.GetComponent<Rigidbody>().velocity);
+		Console.WriteLine("player hit: velocity " + car.GetComponent<Rigidbody>().velocity + ", health bar " + car.GetComponent<player_car>().speedBar.transform.localScale.x.ToString("F2"));
 
 		var white = GameObject.Find("ai_white car");
 		for (int i = 0; i < 3; i++) {
