@@ -24,10 +24,14 @@ public class JobTests {
 		Host.Frame();
 	}
 
-	static bool Drawn(string button) { return Host.draws.Any(d => d.text == button || d.style != null && d.style.name == button); }
+	static IEnumerable<Rect> Buttons(string button) {
+		return Host.draws.Where(d => d.text == button || d.style != null && d.style.name == button).Select(d => d.rect);
+	}
+
+	static bool Drawn(string button) { return Buttons(button).Any(); }
 
 	static void Press(string button) {
-		var rect = Host.draws.First(d => d.text == button || d.style != null && d.style.name == button).rect;
+		var rect = Buttons(button).First();
 		Host.Click(rect.center.x, rect.center.y);
 		Host.Frame();
 		Host.Frame();

@@ -45,9 +45,7 @@ namespace UnityEngine {
 		public T GetComponent<T>() where T : Component { return components.OfType<T>().FirstOrDefault(); }
 		public static GameObject Find(string name) { return Host.objects.Find(o => o.name == name); }
 		public void SendMessage(string methodName, object value = null) {
-			bool any = false;
-			foreach (var c in components.OfType<MonoBehaviour>().ToArray()) any |= c.Call(methodName, value);
-			if (!any) Debug.Log("SendMessage " + methodName + " has no receiver!");
+			if (!Host.Send(this, methodName, value)) Debug.Log("SendMessage " + methodName + " has no receiver!");
 		}
 	}
 
@@ -77,7 +75,7 @@ namespace UnityEngine {
 
 	public class MonoBehaviour : Behaviour {
 		internal bool started;
-		public void StartCoroutine(IEnumerator routine) { Host.Resume(this, routine); }
+		public void StartCoroutine(IEnumerator routine) { Host.Resume(routine); }
 	}
 
 	public class WaitForSeconds {
@@ -116,7 +114,7 @@ namespace UnityEngine {
 
 	// The host's part: levels, frames, input and contacts.
 	public static class Host {
-		class Routine { public MonoBehaviour owner; public IEnumerator steps; public int frame; public float until; }
+		class Routine { public IEnumerator steps; public int frame; public float until; }
 		public static List<GameObject> objects = new List<GameObject>();
 		static Dictionary<string, Action> builders = new Dictionary<string, Action>();
 		static List<Routine> routines = new List<Routine>();
@@ -145,15 +143,18 @@ namespace UnityEngine {
 			Send(a, "OnTriggerEnter", b.GetComponent<Collider>());
 			Send(b, "OnTriggerEnter", a.GetComponent<Collider>());
 		}
-		static void Send(GameObject o, string method, object arg) {
-			foreach (var s in o.components.OfType<MonoBehaviour>().ToArray()) s.Call(method, arg);
+		// Calls the method on each script of the object that has it; false when none has.
+		internal static bool Send(GameObject o, string method, object arg) {
+			bool any = false;
+			foreach (var s in o.components.OfType<MonoBehaviour>().ToArray()) any |= s.Call(method, arg);
+			return any;
 		}
 		static MonoBehaviour[] Scripts() { return objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(s => s.enabled).ToArray(); }
 
-		internal static void Resume(MonoBehaviour owner, IEnumerator steps) {
+		internal static void Resume(IEnumerator steps) {
 			if (!steps.MoveNext()) return;
 			var wait = steps.Current as WaitForSeconds;
-			routines.Add(new Routine { owner = owner, steps = steps, frame = frame, until = Time.time + (wait == null ? 0 : wait.seconds) });
+			routines.Add(new Routine { steps = steps, frame = frame, until = Time.time + (wait == null ? 0 : wait.seconds) });
 		}
 
 		public static void Frame() {
@@ -161,7 +162,7 @@ namespace UnityEngine {
 			foreach (var s in Scripts().Where(s => s.started)) s.Call("Update");
 			foreach (var a in objects.SelectMany(o => o.components.OfType<NavMeshAgent>()).ToArray()) a.Move();
 			foreach (var r in routines.ToArray())
-				if (r.frame < frame && Time.time >= r.until - 1e-4f) { routines.Remove(r); Resume(r.owner, r.steps); }
+				if (r.frame < frame && Time.time >= r.until - 1e-4f) { routines.Remove(r); Resume(r.steps); }
 			draws.Clear();
 			inGUI = true;
 			foreach (var s in Scripts().Where(s => s.started)) {
