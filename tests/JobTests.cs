@@ -24,14 +24,10 @@ public class JobTests {
 		Host.Frame();
 	}
 
-	static IEnumerable<Rect> Buttons(string button) {
-		return Host.draws.Where(d => d.text == button || d.style != null && d.style.name == button).Select(d => d.rect);
-	}
-
-	static bool Drawn(string button) { return Buttons(button).Any(); }
+	static bool Drawn(string button) { return Levels.Buttons(button).Any(); }
 
 	static void Press(string button) {
-		var rect = Buttons(button).First();
+		var rect = Levels.Buttons(button).First();
 		Host.Click(rect.center.x, rect.center.y);
 		Host.Frame();
 		Host.Frame();

@@ -1,5 +1,6 @@
 // The host's part: builds each level that the scripts load, as the engine's scenes would, and plays one round.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using com.example.googleplayplugin;
@@ -101,11 +102,16 @@ public class Levels {
 		while (!until()) Step();
 	}
 
+	// Where the last frame drew the button with this text or style.
+	public static IEnumerable<Rect> Buttons(string button) {
+		return Host.draws.Where(d => d.text == button || d.style != null && d.style.name == button).Select(d => d.rect);
+	}
+
 	static void Press(string button) {
 		Step();
-		var draw = Host.draws.First(d => d.text == button || d.style != null && d.style.name == button);
+		var rect = Buttons(button).First();
 		Console.WriteLine("press " + button);
-		Host.Click(draw.rect.center.x, draw.rect.center.y);
+		Host.Click(rect.center.x, rect.center.y);
 		Step();
 	}
 
