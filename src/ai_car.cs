@@ -17,7 +17,7 @@ public class ai_car : MonoBehaviour
 	private float power=.5f;
 	private bool can_fire;
 	private bool crash;
-	float mango=0;
+	float aimTime=0;
 	public int check = 0;
 	RaycastHit hit;
 	// Use this for initialization
@@ -44,17 +44,17 @@ public class ai_car : MonoBehaviour
 				// A car counts as ahead only when its front or rear collider is hit; the target
 				// must stay in view 0.2 s continuously before firing, and any other hit resets the
 				// timer.
-				if(hit.collider.transform.gameObject.name.Contains("frontcol") || hit.collider.transform.gameObject.name.Contains("rearcol"))
+				if(hit.collider.gameObject.name.Contains("frontcol") || hit.collider.gameObject.name.Contains("rearcol"))
 				{
-					mango+=Time.deltaTime;
-					if (mango>=.2f)
+					aimTime+=Time.deltaTime;
+					if (aimTime>=.2f)
 					{
-						mango=0;
+						aimTime=0;
 						StartCoroutine (fire1_call ());
 					}
 				}
 				else
-					mango=0;
+					aimTime=0;
 			}
 				}
 				

@@ -12,7 +12,7 @@ public class sample_agent : MonoBehaviour {
 	public Transform target3;
 	private NavMeshAgent agent;
 	public GameObject aag;
-	private GameObject paag;
+	private GameObject crashEffect;
 	private bool hurt;
     private bool crash;
 
@@ -39,9 +39,9 @@ IEnumerator jerk(){
         // The crash effect is spawned once even if crashh is sent repeatedly.
         if (!crash)
         {
-            paag = (GameObject)Instantiate(aag, transform.position, Quaternion.identity);
-            paag.transform.parent = gameObject.transform;
-            paag.transform.localPosition = Vector3.zero;
+            crashEffect = (GameObject)Instantiate(aag, transform.position, Quaternion.identity);
+            crashEffect.transform.parent = gameObject.transform;
+            crashEffect.transform.localPosition = Vector3.zero;
         }
         crash = true;
 	}
