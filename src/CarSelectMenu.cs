@@ -43,7 +43,7 @@ public class CarSelectMenu : MonoBehaviour {
 		
 		if (scrn==0 ){
 			
-			GUI.DrawTexture(new Rect (0, 0, 1280, 800), bg);
+			GUI.DrawTexture(new Rect (0, 0, native_width, native_height), bg);
 			//background
 			GUI.DrawTexture(new Rect (300,0,900, 400), title);
 			//title
@@ -85,8 +85,8 @@ public class CarSelectMenu : MonoBehaviour {
 			
 		} else if (scrn == 1) {
 			
-			GUI.DrawTexture(new Rect (0, 0, 1280, 800), bg);
-			GUI.DrawTexture(new Rect  (0,0,1280, sel_mode.height), sel_mode);
+			GUI.DrawTexture(new Rect (0, 0, native_width, native_height), bg);
+			GUI.DrawTexture(new Rect  (0,0,native_width, sel_mode.height), sel_mode);
 			if(GUI.Button(new Rect  (80,220, 343, 379),"",mode_dr)){
 				mode_num=1;
 				
@@ -104,28 +104,28 @@ public class CarSelectMenu : MonoBehaviour {
 			if(mode_num==0){
 				
 				// Each marker is centred on its column at x 250, 640 or 1040 and y 599.
-				GUI.DrawTexture(new Rect  (250-(select.width/2),(599)-(select.height/2), (select.width), (select.height)), select);
-				GUI.DrawTexture(new Rect  (640-(select.width/2),(599)-(select.height/2), (select.width), (select.height)), select);
-				GUI.DrawTexture(new Rect  (1040-(select.width/2),(599)-(select.height/2), (select.width), (select.height)), select);
+				GUI.DrawTexture(new Rect  (250-select.width/2,599-select.height/2, select.width, select.height), select);
+				GUI.DrawTexture(new Rect  (640-select.width/2,599-select.height/2, select.width, select.height), select);
+				GUI.DrawTexture(new Rect  (1040-select.width/2,599-select.height/2, select.width, select.height), select);
 				
 				
 				
 			}else if(mode_num==1){
-				GUI.DrawTexture(new Rect  (250-(select.width/2),(599)-(select.height/2), (select.width), (select.height)), selected);
-				GUI.DrawTexture(new Rect  (640-(select.width/2),(599)-(select.height/2), (select.width), (select.height)), select);
-				GUI.DrawTexture(new Rect  (1040-(select.width/2),(599)-(select.height/2), (select.width), (select.height)), select);
+				GUI.DrawTexture(new Rect  (250-select.width/2,599-select.height/2, select.width, select.height), selected);
+				GUI.DrawTexture(new Rect  (640-select.width/2,599-select.height/2, select.width, select.height), select);
+				GUI.DrawTexture(new Rect  (1040-select.width/2,599-select.height/2, select.width, select.height), select);
 				
 				
 			}else if(mode_num==2){
-				GUI.DrawTexture(new Rect  (250-(select.width/2),(599)-(select.height/2), (select.width), (select.height)), select);
-				GUI.DrawTexture(new Rect  (640-(select.width/2),(599)-(select.height/2), (select.width), (select.height)), selected);
-				GUI.DrawTexture(new Rect  (1040-(select.width/2),(599)-(select.height/2), (select.width), (select.height)), select);
+				GUI.DrawTexture(new Rect  (250-select.width/2,599-select.height/2, select.width, select.height), select);
+				GUI.DrawTexture(new Rect  (640-select.width/2,599-select.height/2, select.width, select.height), selected);
+				GUI.DrawTexture(new Rect  (1040-select.width/2,599-select.height/2, select.width, select.height), select);
 				
 				
 			}else if(mode_num==3){
-				GUI.DrawTexture(new Rect  (250-(select.width/2),(599)-(select.height/2), (select.width), (select.height)), select);
-				GUI.DrawTexture(new Rect  (640-(select.width/2),(599)-(select.height/2), (select.width), (select.height)), select);
-				GUI.DrawTexture(new Rect  (1040-(select.width/2),(599)-(select.height/2), (select.width), (select.height)), selected);
+				GUI.DrawTexture(new Rect  (250-select.width/2,599-select.height/2, select.width, select.height), select);
+				GUI.DrawTexture(new Rect  (640-select.width/2,599-select.height/2, select.width, select.height), select);
+				GUI.DrawTexture(new Rect  (1040-select.width/2,599-select.height/2, select.width, select.height), selected);
 				
 				
 			}
@@ -146,7 +146,7 @@ public class CarSelectMenu : MonoBehaviour {
 			}//next screen button
 		}
 		else if(scrn==2){
-			GUI.DrawTexture(new Rect (0, 0, 1280, 800), bg);
+			GUI.DrawTexture(new Rect (0, 0, native_width, native_height), bg);
 
 			// carnum indices: 0 Mustang, 1 SUV, 2 Yellow Cab, 3 White Car, 4 Long Car.
 			if(GUI.Button(new Rect (0,0, 150, 150),"MUSTANG")){

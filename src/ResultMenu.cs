@@ -33,8 +33,8 @@ public class ResultMenu : MonoBehaviour
 		
 		GUI.matrix = Matrix4x4.TRS(new Vector3(0,0,0), Quaternion.identity, new Vector3(rx,ry,1));
 		if (scrn==0 ){
-			GUI.DrawTexture(new Rect (0, 0, 1280, 800), bg);
-			GUI.DrawTexture(new Rect  (300,50,(title.width+150), (title.height+150)), title);
+			GUI.DrawTexture(new Rect (0, 0, native_width, native_height), bg);
+			GUI.DrawTexture(new Rect  (300,50,title.width+150, title.height+150), title);
 
 			if(GUI.Button(new Rect (407, 410, 466, 136),"",playAgain)){
 				Application.LoadLevel("FinalTrack");
