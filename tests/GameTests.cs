@@ -8,8 +8,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test runs the scripts on the example's levels through the stand-in's frames, clicks and contacts.
-public class JobTests {
-	public JobTests() {
+public class GameTests {
+	public GameTests() {
 		Levels.Register();
 		PlayerPrefs.DeleteAll();
 		Host.log.Clear();
